@@ -170,7 +170,7 @@ public class InGameInterfaceController : GenericInterfaceController
 
             // For the enemy goal the counter shows enemies left instead of the goal value, and its
             // index is remembered for ScoreUpdated.
-            if (LevelGoals[i].GetGoalType() == GoalType.ReachDiamondTarget)
+            if (LevelGoals[i].GetGoalType() == GoalType.KillEnemy)
             {
                 goals[i].text.text = "x" + GameStatus.NrOfEnemies;
                 diamondGoal = i;
@@ -247,7 +247,7 @@ public class InGameInterfaceController : GenericInterfaceController
     {
         for (int i = 0; i < LevelGoals.Count; i++)
         {
-            if (LevelGoals[i].GetGoalType() == GoalType.ReachDiamondTarget)
+            if (LevelGoals[i].GetGoalType() == GoalType.KillEnemy)
             {
                 goals[i].image.sprite = enemies[LevelGoals[i].GetEnemyNumber()];
                 if (LevelGoals[i].GetResistentColor() == GemObjects.Null)
@@ -510,7 +510,7 @@ public class InGameInterfaceController : GenericInterfaceController
                     goals[i].bifat.SetActive(true);
                 }
             }
-            if (LevelGoals[i].GetGoalType() == GoalType.ReachDiamondTarget)
+            if (LevelGoals[i].GetGoalType() == GoalType.KillEnemy)
             {
                 if (oldNrOfEnemies != GameStatus.NrOfEnemies)
                 {
@@ -521,7 +521,7 @@ public class InGameInterfaceController : GenericInterfaceController
                 {
                     goals[i].text.enabled = false;
                     goals[i].bifat.SetActive(true);
-                    if (LevelGoals[i].GetGoalType() == GoalType.ReachDiamondTarget)
+                    if (LevelGoals[i].GetGoalType() == GoalType.KillEnemy)
                     {
                         HideBar();
                     }
@@ -533,7 +533,7 @@ public class InGameInterfaceController : GenericInterfaceController
                 // Fill grows as damage is dealt, e.g. value 30 of max 120 gives 1 - 0.25 = 0.75.
                 lifeBar.fillAmount = 1f - (float)LevelGoals[i].GetValue() / (float)LevelGoals[i].maxValue;
                 lifeBarOver.fillAmount = 1f - (float)LevelGoals[i].GetValue() / (float)LevelGoals[i].maxValue;
-                if (goalType == GoalType.ReachDiamondTarget)
+                if (goalType == GoalType.KillEnemy)
                 {
                     ScoreUpdated(0);
                 }
@@ -556,7 +556,7 @@ public class InGameInterfaceController : GenericInterfaceController
         }
         for (int i = 0; i < LevelGoals.Count; i++)
         {
-            if (LevelGoals[i].GetGoalType() == GoalType.ReachDiamondTarget)
+            if (LevelGoals[i].GetGoalType() == GoalType.KillEnemy)
             {
                 float currentFill = (float)(LevelGoals[i].GetValue() - value) / LevelGoals[i].maxValue;
                 if (currentFill < 0)
@@ -645,6 +645,7 @@ public class InGameInterfaceController : GenericInterfaceController
             boosterActivated = true;
             Singleton<LevelManager>.Instance.ProcessUserInputRef.SelectBooster(false);
             Debug.Log("Booster unavailable");
+            AssetsLoader.Load(PopupNames.Info_PopUp.ToString(), this);
         }
         else if (GameStatus.GetNrOfBoosters(nr) > 0)
         {

@@ -1,0 +1,6 @@
+/// <summary>
+/// A product bought through ICustomPurchaser; the billing service behind it is not rebuilt.
+/// </summary>
+public class ShopElement
+{
+}
