@@ -272,6 +272,12 @@ namespace UnityEngine
             foreach (var mb in toWake.Where(m => !m.destroyed && m.gameObject.activeInHierarchy)) Awaken(mb);
         }
 
+        /// <summary>Quitting the application: OnApplicationQuit on every script.</summary>
+        public static void Quit()
+        {
+            foreach (var mb in behaviours.ToList().Where(b => !b.destroyed && b.awoken)) Call(mb, "OnApplicationQuit");
+        }
+
         /// <summary>Destroys every object, persistent ones too, and clears the clock: a fresh start.</summary>
         public static void Reset()
         {
