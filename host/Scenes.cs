@@ -77,7 +77,7 @@ public static class Scenes
             go.AddComponent<AllSounds>().testSound = Enum.GetNames(typeof(SoundNames)).ToList();
             return go;
         });
-        foreach (string name in new[] { "GoalsPanel", "TutorialPopupNoImage", "TutorialPopupImage_Bomb" })
+        foreach (string name in new[] { "TutorialPopupNoImage", "TutorialPopupImage_Bomb" })
         {
             string popupName = name;
             Prefab("Popups/" + popupName, () =>
@@ -89,6 +89,7 @@ public static class Scenes
                 return go;
             });
         }
+        Prefab("Popups/GoalsPanel", () => { var go = Obj("GoalsPanel"); Label("Title", go.transform, "Goals"); Popup<GenericPopup>(go, AllButtons.StartButton_MissionPanel.ToString()); return go; });
         foreach (string name in new[] { "ShopPopup_Coins", "ShopPopup_Diamonds", "InGameMenuPopup" })
         {
             string popupName = name;

@@ -115,9 +115,17 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
+        /// <summary>An active object by name, or by a path of names such as "Parent/Child".</summary>
         public static GameObject Find(string name)
         {
-            return Engine.Objects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+            string[] path = name.Split('/');
+            return Engine.Objects().FirstOrDefault(o => o.activeInHierarchy && EndsWith(o.transform, path, path.Length - 1));
+        }
+
+        private static bool EndsWith(Transform t, string[] path, int last)
+        {
+            if (last < 0) return true;
+            return t != null && t.name == path[last] && EndsWith(t.parent, path, last - 1);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
