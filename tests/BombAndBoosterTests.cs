@@ -124,4 +124,42 @@ public class BombAndBoosterTests : GameTest
         Assert.Empty(Popups());
         Assert.Equal("4", TextOf("Booster_3/Counter/Count"));
     }
+
+    [Fact]
+    public void BombPatternsFollowTheirTypeAndRadius()
+    {
+        var bombs = new BombsManager();
+        Assert.Equal(new[] { new[] { 0, 1, 0 }, new[] { 0, 1, 0 }, new[] { 0, 1, 0 } }, bombs.AffectedElements(BombTypes.Vertical, 0));
+        Assert.Equal(new[] { new[] { 0, 0, 0 }, new[] { 1, 1, 1 }, new[] { 0, 0, 0 } }, bombs.AffectedElements(BombTypes.Horizontal, 0));
+        Assert.Equal(new[] { new[] { 0, 1, 0 }, new[] { 1, 1, 1 }, new[] { 0, 1, 0 } }, bombs.AffectedElements(BombTypes.Circular, 0));
+        Assert.Equal(new[] { new[] { 1, 1, 1 }, new[] { 1, 1, 1 }, new[] { 1, 1, 1 } }, bombs.AffectedElements(BombTypes.DiagonalPlus, 0));
+        int[][] circle = bombs.AffectedElements(BombTypes.Circular, 1);
+        Assert.Equal(new[] { 0, 0, 1, 0, 0 }, circle[0]);
+        Assert.Equal(new[] { 0, 1, 1, 1, 0 }, circle[1]);
+        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, circle[2]);
+    }
+
+    [Fact]
+    public void CombinedBombsJoinBothPatternsAWiderRadius()
+    {
+        int[][] combined = new BombsManager().CombineBombResult(BombTypes.Vertical, 1, BombTypes.Horizontal, 0);
+        Assert.Equal(7, combined.Length);
+        Assert.All(combined, row => Assert.Equal(1, row[3]));
+        Assert.Equal(new[] { 0, 1, 1, 1, 1, 1, 0 }, combined[3]);
+        Assert.Equal(new[] { 0, 0, 0, 1, 0, 0, 0 }, combined[1]);
+    }
+
+    [Fact]
+    public void BombDamageAndRadiusGrowWithUpgrades()
+    {
+        var status = new GameStatusTracker();
+        status.AllBombUpgrades[1][0] = 4;
+        Assert.Equal(30, status.GetBombDamage(1, 0));
+        Assert.Equal(1, status.GetBombRadius(1, 0));
+        Assert.Equal(2, status.GetNextBombRadius(1, 0));
+        Assert.Equal(4, status.GetBombLevel(1, BombTypes.Vertical));
+        Assert.Equal(0, status.GetBombLevel(1, BombTypes.DiagonalPlus));
+        status.SelectedBombs[1] = -1;
+        Assert.Equal(1, status.GetBombRadius(1, -1));
+    }
 }

@@ -86,6 +86,17 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void ResistantColourDealsNoDamageAndOthersTheirOwn()
+    {
+        Start();
+        Run("chain 4 0 3 1 4 2");
+        Assert.Equal(9, Status.NrOfMoves);
+        Assert.Equal(18, Goal(GoalType.KillEnemy).GetValue());
+        Run("chain 4 1 5 2 4 3");
+        Assert.Equal(15, Goal(GoalType.KillEnemy).GetValue());
+    }
+
+    [Fact]
     public void WallsSandBoxesAndHoneyWearDown()
     {
         Start();
