@@ -111,6 +111,9 @@ public class BombAndBoosterTests : GameTest
         Start();
         Run("press Booster_3");
         Assert.Equal(new[] { "ShopPopup_Boosters" }, Popups());
+        Assert.Equal("250", TextOf("Button_3/Price"));
+        Assert.Equal("Board destroyer", TextOf("Button_3/Name"));
+        Assert.Equal("1500", TextOf("SpecialPack/Buy/ButtonText"));
         Run("press Button_3/Buy");
         Assert.Equal(1510, Status.Coins);
         Assert.Equal("1", TextOf("BoosterIcon_3/Counter/Count"));
