@@ -45,6 +45,14 @@ public abstract class GameTest : IDisposable
         return screen;
     }
 
+    /// <summary>
+    /// Wins level 0: skips the intro, then three chains that meet its goals.
+    /// </summary>
+    protected void WinLevelZero()
+    {
+        Run("press Intro", "press Intro", "chain 0 0 0 1 0 2 0 3 0 4", "chain 2 3 3 2 4 3", "chain 5 3 5 4 5 5");
+    }
+
     protected static GameStatusTracker Status { get { return Singleton<GameManager>.Instance.GameStatus; } }
     protected static LevelManager Level { get { return Singleton<LevelManager>.Instance; } }
     protected static LevelObject Cell(int row, int column) { return Level.ObjectsManager.levelMatrix[row][column].GetComponent<LevelObject>(); }

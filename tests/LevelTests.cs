@@ -127,9 +127,8 @@ public class LevelTests : GameTest
     public void MetGoalsCompleteTheLevelAndSaveTheNext()
     {
         Start();
-        Run("press Intro", "press Intro");
-        string screen = Run("chain 0 0 0 1 0 2 0 3 0 4", "chain 2 3 3 2 4 3", "chain 5 3 5 4 5 5");
-        Assert.Contains("interfaces: LevelCompleted(Clone)", screen);
+        WinLevelZero();
+        Assert.Contains("interfaces: LevelCompleted(Clone)", host.Screen());
         Assert.Null(GameObject.Find("Level"));
         Assert.Equal(1, Status.LastPlayableLevel);
         Assert.Contains("\"currentLevel\": 1", SavedFile("GameStatus"));

@@ -95,7 +95,7 @@ public class UpgradeAndRewardTests : GameTest
         host.Quit();
         Progress(s => s.NrOfCards[2][1] = 10);
         Start();
-        Run("press Intro", "press Intro", "chain 0 0 0 1 0 2 0 3 0 4", "chain 2 3 3 2 4 3", "chain 5 3 5 4 5 5");
+        WinLevelZero();
         Assert.False(Status.MonsterIsLocked(2, 1));
         Assert.True(Status.MonsterIsLocked(1, 1));
         host.Quit();
