@@ -30,7 +30,8 @@ public class Host
             if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
             if (line.Trim() == "quit") break;
-            Console.WriteLine(host.Execute(line));
+            try { Console.WriteLine(host.Execute(line)); }
+            catch (ArgumentException e) { Console.WriteLine(e.Message); }
         }
         host.Quit();
     }

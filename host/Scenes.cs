@@ -410,8 +410,8 @@ public static class Scenes
         var u = ui.transform;
         hud.iminityFruit = Picture("Fruit", Obj("Resistant", u).transform);
         hud.damageFruit = Picture("Fruit", Obj("Weak", u).transform);
-        hud.currentDamage = Label("EnemyLife", u);
         var bar = Obj("LifeBar", u).transform;
+        hud.currentDamage = Label("EnemyLife", bar);
         hud.lifeBar = Picture("Bar", bar);
         hud.lifeBarOver = Picture("BarOver", bar);
         hud.goalElement = Obj("Goal", Obj("Goals", u).transform, false);

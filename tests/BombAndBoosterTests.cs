@@ -30,7 +30,7 @@ public class BombAndBoosterTests : GameTest
         Start();
         Level.ObjectsManager.AddBomb(2, 1, 1);
         Run("touch 2 0", "drag 2 1", "drag 1 1");
-        Assert.Equal("16/18", TextOf("InGameInterface/EnemyLife"));
+        Assert.Equal("16/18", TextOf("InGameInterface/LifeBar/EnemyLife"));
         Run("release");
         Assert.Equal(7, Goal(GoalType.CollectGems).GetValue());
         Assert.Equal(9, Status.NrOfMoves);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -16,6 +18,19 @@ public class LevelTests : GameTest
         Assert.Contains("intro: IntroEnd", Run("press Intro"));
         Assert.DoesNotContain("intro:", Run("press Intro"));
         Run("chain 5 3 5 4 5 5");
+        Assert.Equal(9, Status.NrOfMoves);
+    }
+
+    [Fact]
+    public void NameNotShownIsReportedAndTheLevelGoesOn()
+    {
+        var screen = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(screen);
+        Console.SetIn(new StringReader("press MenuButton_InGameInterface\nchain 5 3 5 4 5 5\n"));
+        try { Host.Main(new[] { "Game" }); }
+        finally { Console.SetOut(console); }
+        Assert.Contains("nothing active is named MenuButton_InGameInterface", screen.ToString());
         Assert.Equal(9, Status.NrOfMoves);
     }
 
@@ -50,7 +65,7 @@ public class LevelTests : GameTest
         Run("chain 5 3 5 4 5 5");
         Assert.Equal("9", TextOf("InGameInterface/Moves"));
         Assert.Equal("x5", TextOf("Goal(Clone)0/Text"));
-        Assert.Equal("12", TextOf("InGameInterface/EnemyLife"));
+        Assert.Equal("12", TextOf("InGameInterface/LifeBar/EnemyLife"));
         Assert.Equal((int)GemObjects.Yellow, Cell(5, 3).type);
         Assert.Equal((int)GemObjects.Blue, Cell(5, 4).type);
         Assert.All(Level.ObjectsManager.levelMatrix.SelectMany(r => r), o => Assert.True(o.activeSelf));
@@ -61,9 +76,9 @@ public class LevelTests : GameTest
     {
         Start();
         Run("touch 5 3", "drag 5 4", "drag 5 5");
-        Assert.Equal("6/18", TextOf("InGameInterface/EnemyLife"));
+        Assert.Equal("6/18", TextOf("InGameInterface/LifeBar/EnemyLife"));
         Run("drag 5 4", "release");
-        Assert.Equal("18", TextOf("InGameInterface/EnemyLife"));
+        Assert.Equal("18", TextOf("InGameInterface/LifeBar/EnemyLife"));
     }
 
     [Fact]
@@ -121,6 +136,17 @@ public class LevelTests : GameTest
         Run("chain 2 3 3 2 4 3", "chain 5 3 5 4 5 5");
         Assert.False(enemy.gameObject.activeSelf);
         Assert.Equal(0, Status.NrOfEnemies);
+    }
+
+    [Fact]
+    public void BeatenEnemyHidesItsDamageText()
+    {
+        UnityEngine.Random.InitState(0);
+        Start();
+        Run("chain 4 0 3 1 4 2", "chain 2 1 3 0 3 1", "chain 3 0 4 1 4 2", "chain 0 1 1 0 1 1",
+            "chain 0 0 1 1 2 1", "chain 0 1 0 2 1 3", "chain 0 4 1 3 2 2", "touch 0 4", "drag 1 3");
+        Assert.Equal(0, Goal(GoalType.KillEnemy).GetValue());
+        Assert.False(Shown("EnemyLife"));
     }
 
     [Fact]
