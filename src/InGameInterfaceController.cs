@@ -303,7 +303,7 @@ public class InGameInterfaceController : GenericInterfaceController
     public override void PopupIsActive(GenericPopup popupScript)
     {
         base.PopupIsActive(popupScript);
-        if (boosterActivated)
+        if (boosterActivated && !GameStatus.BoosterIsAvailable(GameStatus.BoosterIndex))
         {
             boosterActivated = false;
             popupScript.SetText(TextIds.boosterUnavailable_id.ToString(), string.Empty);
@@ -403,11 +403,11 @@ public class InGameInterfaceController : GenericInterfaceController
         {
             HasStory = false;
             // On these levels the story pop-up is skipped once the matching booster tutorial has
-            // been used.
-            if (GameStatus.CurrentLevel == 23 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ChrossBooster1_InGameInterface)) { }
-            else if (GameStatus.CurrentLevel == 38 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ShuffleBooster1_InGameInterface)) { }
-            else if (GameStatus.CurrentLevel == 58 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ColorBooster1_InGameInterface)) { }
-            else if (GameStatus.CurrentLevel == 75 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.BombBooster1_InGameInterface)) { }
+            // been used, and the chain goes on to the next step.
+            if (GameStatus.CurrentLevel == 23 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ChrossBooster1_InGameInterface)) { LoadPopUps(); }
+            else if (GameStatus.CurrentLevel == 38 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ShuffleBooster1_InGameInterface)) { LoadPopUps(); }
+            else if (GameStatus.CurrentLevel == 58 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ColorBooster1_InGameInterface)) { LoadPopUps(); }
+            else if (GameStatus.CurrentLevel == 75 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.BombBooster1_InGameInterface)) { LoadPopUps(); }
             else
                 AssetsLoader.Load(GameStatus.GetCorrectTutorialPopup(), this);
         }

@@ -196,10 +196,8 @@ public class ProcessUserInput : MonoBehaviour {
         Debug.Log("idle animation");
 
         if (diamondChain.Count == 0) {
-            // Both indices take their bound from LevelMatrix.Length, so the pick assumes a square
-            // board.
             int x = Random.Range(0, LevelMatrix.Length);
-            int y = Random.Range(0, LevelMatrix.Length);
+            int y = Random.Range(0, LevelMatrix[x].Length);
 
             if (LevelMatrix[x][y] != null)
                 if (LevelMatrix[x][y].GetComponent<LevelObject>().type < GameStatus.specialObjectsValue) {
@@ -247,6 +245,7 @@ public class ProcessUserInput : MonoBehaviour {
             totalTime = 0;
             endTouch = false;
             UserInputManager.onButtonPressed -= ActivateBooster;
+            UserInputManager.onButtonPressed -= DiamondPressed;
             UserInputManager.onButtonPressed += DiamondPressed;
             // Clears the per-column flags the animation manager keeps, so each new gesture starts
             // from empty.
@@ -799,8 +798,7 @@ public class ProcessUserInput : MonoBehaviour {
         int col1 = col - d[0].Length / 2;
         for (int i = 0; i < d.Length; i++) {
             for (int j = 0; j < d[i].Length; j++) {
-                // The column bound uses LevelMatrix.Length, which assumes the board is square.
-                if (i + r >= 0 && i + r < LevelMatrix.Length && j + col1 >= 0 && j + col1 < LevelMatrix.Length)
+                if (i + r >= 0 && i + r < LevelMatrix.Length && j + col1 >= 0 && j + col1 < LevelMatrix[i + r].Length)
                     if (d[i][j] == 1 && LevelMatrix[i + r][j + col1].GetComponent<LevelObject>().row > -1 && LevelMatrix[i + r][j + col1].GetComponent<LevelObject>().column > -1 && !diamondsAffectedByBomb.Contains(LevelMatrix[i + r][j + col1].GetComponent<LevelObject>())) {
                         // Chain gems get a marker but are not added again as bomb-hit gems.
                         if (!diamondChain.Contains(LevelMatrix[i + r][j + col1])) {
@@ -823,7 +821,7 @@ public class ProcessUserInput : MonoBehaviour {
         int c = col - n[0].Length / 2;
         for (int i = 0; i < n.Length; i++) {
             for (int j = 0; j < n[i].Length; j++) {
-                if (i + r >= 0 && i + r < LevelMatrix.Length && j + c >= 0 && j + c < LevelMatrix.Length)
+                if (i + r >= 0 && i + r < LevelMatrix.Length && j + c >= 0 && j + c < LevelMatrix[i + r].Length)
                     if (n[i][j] == 1 && LevelMatrix[i + r][j + c].GetComponent<LevelObject>().row > -1 && LevelMatrix[i + r][j + c].GetComponent<LevelObject>().column > -1 && !diamondsAffectedByBomb.Contains(LevelMatrix[i + r][j + c].GetComponent<LevelObject>())) {
                         if (!diamondChain.Contains(LevelMatrix[i + r][j + c])) {
                             diamondsAffectedByBomb.Add(LevelMatrix[i + r][j + c].GetComponent<LevelObject>());
@@ -849,7 +847,7 @@ public class ProcessUserInput : MonoBehaviour {
         int c = col - affectedElements[0].Length / 2;
         for (int i = 0; i < affectedElements.Length; i++) {
             for (int j = 0; j < affectedElements[i].Length; j++) {
-                if (i + r >= 0 && i + r < LevelMatrix.Length && j + c >= 0 && j + c < LevelMatrix.Length)
+                if (i + r >= 0 && i + r < LevelMatrix.Length && j + c >= 0 && j + c < LevelMatrix[i + r].Length)
                     if (affectedElements[i][j] == 1 && !diamondChain.Contains(LevelMatrix[i + r][j + c]) && LevelMatrix[i + r][j + c].GetComponent<LevelObject>().row > -1 && LevelMatrix[i + r][j + c].GetComponent<LevelObject>().column > -1 && !diamondsAffectedByBomb.Contains(LevelMatrix[i + r][j + c].GetComponent<LevelObject>())) {
                         value++;
                     }

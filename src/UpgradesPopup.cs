@@ -435,6 +435,7 @@ public class UpgradesPopup : GenericPopup {
 	public override void OnDestroy ()
 	{
 		base.OnDestroy ();
+		AnimatorManager.onDoneAnimation-=AnimationDone;
 		// Writes upgrades back and saves, so purchases persist even when the popup closes without
 		// a save.
 		GameStatus.AllBombUpgrades=UpgradeValues;

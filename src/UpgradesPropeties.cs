@@ -9,6 +9,7 @@ public class UpgradesPropeties
     public UpgradesPropeties(string _hexaColor, ColourProperties _colorName)
     {
         color = ConvertColour(_hexaColor);
+        hexaColor = _hexaColor;
         colorName = _colorName;
     }
 

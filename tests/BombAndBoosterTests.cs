@@ -79,6 +79,15 @@ public class BombAndBoosterTests : GameTest
     }
 
     [Fact]
+    public void SelectedBoosterIsUnselectedByItsNextTapAfterThePauseMenu()
+    {
+        Progress(s => s.lastPlayableLevel = 23);
+        Start();
+        Run("press Booster_0", "press MenuButton_InGameInterface", "wait 1", "press CloseButton", "wait 2", "press Booster_0", "tap 2 4");
+        Assert.Equal(3, Status.GetNrOfBoosters(0));
+    }
+
+    [Fact]
     public void ShuffleBoosterRecoloursWithoutSpendingAMove()
     {
         Progress(s => s.lastPlayableLevel = 38);

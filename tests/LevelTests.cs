@@ -59,6 +59,15 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void ReplayedBoosterLevelSkipsItsStoryAndGoesOnToTheTutorial()
+    {
+        Progress(s => { s.currentLevel = 23; s.lastPlayableLevel = 23; });
+        Start();
+        Run("press StartButton_MissionPanel", "press TapToContinue", "scene Game", "press StartButton_MissionPanel");
+        Assert.Equal(new[] { "AnimalChangeTutorial" }, Popups());
+    }
+
+    [Fact]
     public void ChainOfOneColourIsCollected()
     {
         Start();
