@@ -30,7 +30,7 @@ public class BoosterScript : MonoBehaviour
   {
     this.bg.sprite = this.locked;
     this.availableBoosters.transform.parent.gameObject.SetActive(false);
-    if (!((UnityEngine.Object) this.levelText != (UnityEngine.Object) null))
+    if (this.levelText == null)
       return;
     this.levelText.text = (level + 1).ToString();
   }

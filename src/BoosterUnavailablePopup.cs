@@ -10,7 +10,7 @@ public class BoosterUnavailablePopup : GenericPopup {
 	public override void Start () {
 		base.Start ();
 		UserInputManager.SetInputCamera (CameraManager.SceneCamera);
-		GameObject slot=(GameObject)Instantiate(Resources.Load<GameObject>("CharacterPopup/Character"+2));
+		GameObject slot=Instantiate(Resources.Load<GameObject>("CharacterPopup/Character"+2));
 		slot.transform.SetParent(characterImageHolder,false);
 		
 		Invoke("Close",6);

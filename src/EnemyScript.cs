@@ -16,7 +16,7 @@ public class EnemyScript : MonoBehaviour
   private IEnumerator PositionateObject()
   {
     // Waits until the end of the frame before snapping to the parent's origin.
-    yield return (object) new WaitForEndOfFrame();
+    yield return new WaitForEndOfFrame();
     this.gameObject.transform.localPosition = Vector3.zero;
   }
 

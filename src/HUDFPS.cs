@@ -23,10 +23,10 @@ public class HUDFPS : MonoBehaviour
     // Sums per-frame rates scaled by timeScale, so a paused game (timeScale 0) reads 0 FPS.
     this.accum += Time.timeScale / Time.deltaTime;
     ++this.frames;
-    if ((double) this.timeleft > 0.0)
+    if (this.timeleft > 0.0f)
       return;
     // Example: 30 frames summing to 1800 gives "60.00 FPS".
-    HUDFPS.displayFPS = string.Format("{0:F2} FPS", (object) (this.accum / (float) this.frames));
+    HUDFPS.displayFPS = string.Format("{0:F2} FPS", this.accum / this.frames);
     this.timeleft = this.updateInterval;
     this.accum = 0.0f;
     this.frames = 0;
@@ -35,6 +35,6 @@ public class HUDFPS : MonoBehaviour
   private void OnGUI()
   {
     // Label sits just above the bottom edge, left of centre; the size is fixed in pixels.
-    GUI.Label(new Rect((float) (Screen.width / 2 - Screen.width / 7), (float) (Screen.height - Screen.height / 40), 300f, 100f), "TJ v1.9: " + HUDFPS.displayFPS, this.aaa);
+    GUI.Label(new Rect(Screen.width / 2 - Screen.width / 7, Screen.height - Screen.height / 40, 300f, 100f), "TJ v1.9: " + HUDFPS.displayFPS, this.aaa);
   }
 }

@@ -531,8 +531,8 @@ public class InGameInterfaceController : GenericInterfaceController
                     goals[i].text.text = "x" + GameStatus.NrOfEnemies.ToString();
                 }
                 // Fill grows as damage is dealt, e.g. value 30 of max 120 gives 1 - 0.25 = 0.75.
-                lifeBar.fillAmount = 1f - (float)LevelGoals[i].GetValue() / (float)LevelGoals[i].maxValue;
-                lifeBarOver.fillAmount = 1f - (float)LevelGoals[i].GetValue() / (float)LevelGoals[i].maxValue;
+                lifeBar.fillAmount = 1f - (float)LevelGoals[i].GetValue() / LevelGoals[i].maxValue;
+                lifeBarOver.fillAmount = 1f - (float)LevelGoals[i].GetValue() / LevelGoals[i].maxValue;
                 if (goalType == GoalType.KillEnemy)
                 {
                     ScoreUpdated(0);

@@ -12,6 +12,6 @@ public class OnObjectEventAnimation : MonoBehaviour
 
   public void ShowTime()
   {
-    Debug.Log((object) ("time in Animation " + (object) Time.time));
+    Debug.Log("time in Animation " + Time.time);
   }
 }

@@ -13,6 +13,6 @@ public class RewardDiamondScript : MonoBehaviour
   {
     this.text1.text = value.ToString();
     this.text2.text = value.ToString();
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject, 3f);
+    UnityEngine.Object.Destroy(this.gameObject, 3f);
   }
 }

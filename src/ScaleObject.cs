@@ -9,7 +9,7 @@ public class ScaleObject : MonoBehaviour
   {
     // Ratio relative to 16:9; for example, a 1080x1920 portrait screen gives 0.5625 * 1.7777778 =
     // 1.0, so the scale is unchanged.
-    float dim1 = (float) Screen.width / (float) Screen.height;
+    float dim1 = (float) Screen.width / Screen.height;
     // Portrait and square screens compare against 9:16, landscape against 16:9.
     this.dim2 = Screen.width <= Screen.height ? 1.7777778f : 0.5625f;
     float z = dim1 * this.dim2;

@@ -8,7 +8,7 @@ public class SortLayer : MonoBehaviour
   private void Start()
   {
     // An empty layer name leaves the renderer's existing layer and order untouched.
-    if (!(this.sortingLayerName != string.Empty))
+    if (this.sortingLayerName == string.Empty)
       return;
     // Requires a Renderer on the same object, or GetComponent returns null and this throws.
     this.GetComponent<Renderer>().sortingLayerName = this.sortingLayerName;

@@ -22,11 +22,10 @@ public class TreasureChestScript : MonoBehaviour
       ParticleSystem.MinMaxCurve rateOverTime = emission.rateOverTime;
       // Setting constantMax to 0 stops the particles from emitting more when there is a reward.
       rateOverTime.constantMax = 0.0f;
-      rateOverTime.constantMax = 0.0f;
       emission.rateOverTime = rateOverTime;
     }
     this.originalValue = value;
-    new TweenManager().ValueTo(this.text.transform.parent.parent.gameObject, 0.0f, (float) value, 2f, "OnUpdate");
+    new TweenManager().ValueTo(this.text.transform.parent.parent.gameObject, 0.0f, value, 2f, "OnUpdate");
   }
 
   private void OnUpdate(float value)

@@ -58,7 +58,7 @@ public class UpgradesPopup : GenericPopup {
 	GameObject GlowParticle{
 		get {
 			if(glow==null){
-				glow=(GameObject)Instantiate(glowParticle);
+				glow=Instantiate(glowParticle);
 			}
 			return glow;
 		}
@@ -310,7 +310,7 @@ public class UpgradesPopup : GenericPopup {
 		if(upgradeedCharacterHolder.childCount>0){
 			Destroy(upgradeedCharacterHolder.GetChild(0).gameObject);
 		}
-		GameObject character=(GameObject)Instantiate(Resources.Load<GameObject>("UIAnimals/AnimalUI_"+selectedGem+"_"+selectedCharacter));
+		GameObject character=Instantiate(Resources.Load<GameObject>("UIAnimals/AnimalUI_"+selectedGem+"_"+selectedCharacter));
 		
 		character.transform.SetParent(upgradeedCharacterHolder,false);
 		MonsterUpgradeScript monsterScript=character.GetComponent<MonsterUpgradeScript>();

@@ -24,9 +24,9 @@ public class WallScript : MonoBehaviour
       if (this.states.Length > 0)
         this.spriteRenderer.sprite = this.states[life - 1];
       // Each hit spawns a puff effect that removes itself after 3 seconds.
-      GameObject gameObject = (GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Objects/Poof_Bomb_Box"));
+      GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Objects/Poof_Bomb_Box"));
       gameObject.transform.position = this.gameObject.transform.position;
-      UnityEngine.Object.Destroy((UnityEngine.Object) gameObject, 3f);
+      UnityEngine.Object.Destroy(gameObject, 3f);
     }
   }
 }
