@@ -54,13 +54,13 @@ public class BoosterShopPopup : GenericPopup {
 		// Parent names carry the booster index after an underscore, such as "Button_2"; the index
 		// selects the price.
 		if(button.transform.parent.name.Contains("Button")){
-			int findex=0;
-			int.TryParse(button.transform.parent.name.Split('_')[1],out findex);
-			Debug.Log("X "+findex);
-			if(GameStatus.Coins>=GameStatus.boosterPrice[findex]){
+			int boosterIndex=0;
+			int.TryParse(button.transform.parent.name.Split('_')[1],out boosterIndex);
+			Debug.Log("X "+boosterIndex);
+			if(GameStatus.Coins>=GameStatus.boosterPrice[boosterIndex]){
 				// Grants one booster, then charges and saves at once so the purchase is not lost.
-				GameStatus.SetNrOfBoosters(findex,1);
-				GameStatus.Coins-=GameStatus.boosterPrice[findex];
+				GameStatus.SetNrOfBoosters(boosterIndex,1);
+				GameStatus.Coins-=GameStatus.boosterPrice[boosterIndex];
 				GameStatus.SaveGameStatus();
 				UpdateInterface();
 			}else{

@@ -8,6 +8,6 @@ public class DisplayGoal
 {
     public Text text;
     public Image image;
-    public GameObject bifat;
+    public GameObject checkMark;
     public Animator animator;
 }

@@ -39,7 +39,7 @@ public class InGameInterfaceController : GenericInterfaceController
     bool interfaceIsHidden;
     Animator interfaceAnimator;
     int oldNrOfEnemies;
-    int diamondGoal;
+    int enemyGoal;
     bool showInterfaceTutorial = true;
     bool afterTutorial;
     bool inGameTutorial;
@@ -104,7 +104,7 @@ public class InGameInterfaceController : GenericInterfaceController
     /// -1 means no animal is waiting to be unlocked; any other value is the animal index passed to
     /// the unlock animation.
     /// </summary>
-    private int HasUnlockedAnimal
+    private int AnimalReadyToUnlock
     {
         get
         {
@@ -154,9 +154,9 @@ public class InGameInterfaceController : GenericInterfaceController
             goals[i].text = g.transform.FindChild("Text").GetComponent<Text>();
             goals[i].image = g.transform.FindChild("Image").GetComponent<Image>();
             goals[i].text.text = "x" + LevelGoals[i].GetValue().ToString();
-            goals[i].bifat = goals[i].image.transform.FindChild("Bifa").gameObject;
+            goals[i].checkMark = goals[i].image.transform.FindChild("Bifa").gameObject;
             goals[i].animator = g.GetComponent<Animator>();
-            goals[i].bifat.SetActive(false);
+            goals[i].checkMark.SetActive(false);
             // goalType and colors are indexed by enum value, so their sprite order must match
             // GoalType and GemObjects.
             if (LevelGoals[i].GetGoalType() != GoalType.CollectGems)
@@ -173,7 +173,7 @@ public class InGameInterfaceController : GenericInterfaceController
             if (LevelGoals[i].GetGoalType() == GoalType.KillEnemy)
             {
                 goals[i].text.text = "x" + GameStatus.NrOfEnemies;
-                diamondGoal = i;
+                enemyGoal = i;
                 ScoreManager.onScoreUpdated += ScoreUpdated;
             }
         }
@@ -385,10 +385,10 @@ public class InGameInterfaceController : GenericInterfaceController
     /// </summary>
     private void LoadPopUps()
     {
-        if (HasUnlockedAnimal != -1)
+        if (AnimalReadyToUnlock != -1)
         {
-            LevelManager.Instance.TopPartController.MakeCharacterUnlockedAnimation(HasUnlockedAnimal);
-            HasUnlockedAnimal = -1;
+            LevelManager.Instance.TopPartController.MakeCharacterUnlockedAnimation(AnimalReadyToUnlock);
+            AnimalReadyToUnlock = -1;
             HideBar();
             // Resumes the chain once the unlock intro animation finishes.
             TopPartThumbleJungle.onIntroAnimationDone += LoadPopUps;
@@ -505,9 +505,9 @@ public class InGameInterfaceController : GenericInterfaceController
             else
             {
                 goals[i].text.enabled = false;
-                if (goals[i].bifat.activeSelf == false)
+                if (goals[i].checkMark.activeSelf == false)
                 {
-                    goals[i].bifat.SetActive(true);
+                    goals[i].checkMark.SetActive(true);
                 }
             }
             if (LevelGoals[i].GetGoalType() == GoalType.KillEnemy)
@@ -520,7 +520,7 @@ public class InGameInterfaceController : GenericInterfaceController
                 if (LevelGoals[i].GetValue() == 0)
                 {
                     goals[i].text.enabled = false;
-                    goals[i].bifat.SetActive(true);
+                    goals[i].checkMark.SetActive(true);
                     if (LevelGoals[i].GetGoalType() == GoalType.KillEnemy)
                     {
                         HideBar();
@@ -548,11 +548,11 @@ public class InGameInterfaceController : GenericInterfaceController
     {
         if (value == 0)
         {
-            currentDamage.text = LevelGoals[diamondGoal].GetValue().ToString();
+            currentDamage.text = LevelGoals[enemyGoal].GetValue().ToString();
         }
         else
         {
-            currentDamage.text = value.ToString() + "/" + LevelGoals[diamondGoal].GetValue().ToString();
+            currentDamage.text = value.ToString() + "/" + LevelGoals[enemyGoal].GetValue().ToString();
         }
         for (int i = 0; i < LevelGoals.Count; i++)
         {

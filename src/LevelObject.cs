@@ -9,7 +9,7 @@ public class LevelObject : MonoBehaviour
     public int type;
     public int row;
     public int column;
-    public int gemGolor;
+    public int gemColor;
     public int life;
     public SpriteRenderer spriteRenderer;
     public Sprite originalTexture;

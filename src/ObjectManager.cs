@@ -126,7 +126,7 @@ public class ObjectManager : MonoBehaviour
         string typeName = ((GemObjects)type).ToString();
         obj.name = ObjectName(type);
         levelObject.type = type;
-        levelObject.gemGolor = type < GameStatus.specialObjectsValue ? type % 10 : (int)GemObjects.Null;
+        levelObject.gemColor = type < GameStatus.specialObjectsValue ? type % 10 : (int)GemObjects.Null;
         levelObject.life = System.Enum.IsDefined(typeof(GemObjectsLife), typeName) ? (int)System.Enum.Parse(typeof(GemObjectsLife), typeName) : 1;
         levelObject.spriteRenderer.sprite = Resources.Load<Sprite>("Textures/Objects/" + obj.name);
         levelObject.originalTexture = levelObject.spriteRenderer.sprite;
@@ -455,7 +455,7 @@ public class ObjectManager : MonoBehaviour
         GameObject gem = levelMatrix[row][column];
         LevelObject levelObject = gem.GetComponent<LevelObject>();
         if (chain.Contains(gem) || emptyCells[row][column] || levelObject.type >= (int)GemObjects.Bomb1
-            || (chain.Count > 0 && chain[0].GetComponent<LevelObject>().gemGolor != levelObject.gemGolor))
+            || (chain.Count > 0 && chain[0].GetComponent<LevelObject>().gemColor != levelObject.gemColor))
         {
             return false;
         }
@@ -500,7 +500,7 @@ public class ObjectManager : MonoBehaviour
                 LevelObject cell = obj.GetComponent<LevelObject>();
                 bool hit = booster == Boosters.BoardDestroyerBooster
                     || (booster == Boosters.PlusBooster && (cell.row == target.row || cell.column == target.column))
-                    || (booster == Boosters.ColorBooster && cell.gemGolor == target.gemGolor);
+                    || (booster == Boosters.ColorBooster && cell.gemColor == target.gemColor);
                 if (hit && obj != touched && !emptyCells[cell.row][cell.column])
                 {
                     affected.Add(cell);

@@ -38,7 +38,7 @@ public class ProcessUserInput : MonoBehaviour {
 
     private List<LevelObject> diamondsAffectedByBomb = new List<LevelObject>();
     private List<GameObject> activeDiamonds = new List<GameObject>();
-    private List<GameObject> cercuri = new List<GameObject>();
+    private List<GameObject> bombMarkers = new List<GameObject>();
     private float originalTime = 5f;
     private bool showSolution = true;
 
@@ -278,13 +278,13 @@ public class ProcessUserInput : MonoBehaviour {
             // Only booster index 0 draws bomb markers over the chain and the affected gems.
             if (GameStatus.boosterIndex == 0) {
                 for (int i = 0; i < diamondChain.Count; i++) {
-                    cercuri.Add(AnimationManagerRef.MakeBombAnimation(diamondChain[i].transform.position));
+                    bombMarkers.Add(AnimationManagerRef.MakeBombAnimation(diamondChain[i].transform.position));
                 }
                 for (int i = 0; i < diamondsAffectedByBomb.Count; i++) {
-                    cercuri.Add(AnimationManagerRef.MakeBombAnimation(diamondsAffectedByBomb[i].transform.position));
+                    bombMarkers.Add(AnimationManagerRef.MakeBombAnimation(diamondsAffectedByBomb[i].transform.position));
                 }
             }
-            Debug.Log("cercuri adaugate" + cercuri.Count);
+            Debug.Log("cercuri adaugate" + bombMarkers.Count);
             ComputeBombInfluence();
             CalculateScore();
         }
@@ -320,7 +320,7 @@ public class ProcessUserInput : MonoBehaviour {
                     try {
                         if (gem == diamondChain[diamondChain.Count - 2]) {
                             RemoveFromChain();
-                            ActivateColliders(currentCol, currentRow, gem.GetComponent<LevelObject>().gemGolor);
+                            ActivateColliders(currentCol, currentRow, gem.GetComponent<LevelObject>().gemColor);
                         }
                     } catch {
                     }
@@ -330,7 +330,7 @@ public class ProcessUserInput : MonoBehaviour {
             // Once two bombs are combined the chain is locked and no more gems can be added.
             if (!isAlreadyInChain && !bombsCombined) {
                 AddToChain(gem);
-                ActivateColliders(currentCol, currentRow, gem.GetComponent<LevelObject>().gemGolor);
+                ActivateColliders(currentCol, currentRow, gem.GetComponent<LevelObject>().gemColor);
             }
             // The gem just handled stops taking hits so it is not processed again while the finger
             // stays on it.
@@ -340,33 +340,33 @@ public class ProcessUserInput : MonoBehaviour {
     }
 
     private void CalculateScore() {
-        // Preview of the move sent to the level manager: d holds the chain and c holds gems hit by
-        // bombs. A chain gem on a bonus cell counts sand damage 2, otherwise 1; gems hit by bombs
-        // always count 1. Bomb level is filled in only for types 10 to 14.
-        GemsOnBoard[] d = new GemsOnBoard[diamondChain.Count];
+        // Preview of the move sent to the level manager. A chain gem on a bonus cell counts sand
+        // damage 2, otherwise 1; gems hit by bombs always count 1. Bomb level is filled in only for
+        // types 10 to 14.
+        GemsOnBoard[] chainGems = new GemsOnBoard[diamondChain.Count];
         for (int i = 0; i < diamondChain.Count; i++) {
-            d[i].type = diamondChain[i].GetComponent<LevelObject>().type;
-            if (d[i].type >= 10 && d[i].type <= 14) {
-                d[i].bomblevel = GameStatus.GetBombLevel((int)diamondChain[i].GetComponent<LevelBomb>().bomb.color, diamondChain[i].GetComponent<LevelBomb>().bomb.type);
+            chainGems[i].type = diamondChain[i].GetComponent<LevelObject>().type;
+            if (chainGems[i].type >= 10 && chainGems[i].type <= 14) {
+                chainGems[i].bomblevel = GameStatus.GetBombLevel((int)diamondChain[i].GetComponent<LevelBomb>().bomb.color, diamondChain[i].GetComponent<LevelBomb>().bomb.type);
             }
             if (ObjectManagerRef.HasBonus(diamondChain[i].GetComponent<LevelObject>().row, diamondChain[i].GetComponent<LevelObject>().column)) {
-                d[i].sandBonusDamage = 2;
+                chainGems[i].sandBonusDamage = 2;
             } else {
-                d[i].sandBonusDamage = 1;
+                chainGems[i].sandBonusDamage = 1;
             }
         }
 
-        GemsOnBoard[] c = new GemsOnBoard[diamondsAffectedByBomb.Count];
+        GemsOnBoard[] bombHitGems = new GemsOnBoard[diamondsAffectedByBomb.Count];
         for (int i = 0; i < diamondsAffectedByBomb.Count; i++) {
 
             if (diamondsAffectedByBomb[i].type >= 10 && diamondsAffectedByBomb[i].type <= 14) {
-                c[i].bomblevel = GameStatus.GetBombLevel((int)diamondsAffectedByBomb[i].GetComponent<LevelBomb>().bomb.color, diamondsAffectedByBomb[i].GetComponent<LevelBomb>().bomb.type);
+                bombHitGems[i].bomblevel = GameStatus.GetBombLevel((int)diamondsAffectedByBomb[i].GetComponent<LevelBomb>().bomb.color, diamondsAffectedByBomb[i].GetComponent<LevelBomb>().bomb.type);
             }
-            c[i].type = diamondsAffectedByBomb[i].type;
-            c[i].sandBonusDamage = 1;
+            bombHitGems[i].type = diamondsAffectedByBomb[i].type;
+            bombHitGems[i].sandBonusDamage = 1;
         }
 
-        Singleton<LevelManager>.Instance.DuringMoveAction(d, c);
+        Singleton<LevelManager>.Instance.DuringMoveAction(chainGems, bombHitGems);
     }
 
     private void EndTouch() {
@@ -438,21 +438,21 @@ public class ProcessUserInput : MonoBehaviour {
         // Goes backwards because markers are removed during the loop. Markers that sit on neither
         // a chain gem nor a bomb-hit gem of type below 100 are dropped before the collect
         // animation starts.
-        for (int j = cercuri.Count - 1; j >= 0; j--) {
-            bool t = false;
+        for (int j = bombMarkers.Count - 1; j >= 0; j--) {
+            bool keepMarker = false;
             for (int k = 0; k < diamondsAffectedByBomb.Count; k++) {
-                if (cercuri[j].transform.position == diamondsAffectedByBomb[k].transform.position && diamondsAffectedByBomb[k].type < 100) {
-                    t = true;
+                if (bombMarkers[j].transform.position == diamondsAffectedByBomb[k].transform.position && diamondsAffectedByBomb[k].type < 100) {
+                    keepMarker = true;
                 }
             }
             for (int k = 0; k < diamondChain.Count; k++) {
-                if (cercuri[j].transform.position == diamondChain[k].transform.position) {
-                    t = true;
+                if (bombMarkers[j].transform.position == diamondChain[k].transform.position) {
+                    keepMarker = true;
                 }
             }
-            if (!t) {
-                Destroy(cercuri[j]);
-                cercuri.RemoveAt(j);
+            if (!keepMarker) {
+                Destroy(bombMarkers[j]);
+                bombMarkers.RemoveAt(j);
             }
         }
         while (i < diamondChain.Count) {
@@ -460,7 +460,7 @@ public class ProcessUserInput : MonoBehaviour {
                 // The gem at position gemsForGenerateBomb in the chain (1-based) sets the flag,
                 // and only if a bomb is selected for that gem's colour. No bomb is made while a
                 // booster is active.
-                if (i + 1 == GameStatus.gemsForGenerateBomb && GameStatus.SelectedBombs[diamondChain[i].GetComponent<LevelObject>().gemGolor] >= 0) {
+                if (i + 1 == GameStatus.gemsForGenerateBomb && GameStatus.SelectedBombs[diamondChain[i].GetComponent<LevelObject>().gemColor] >= 0) {
                     generateBomb = true;
                 }
             }
@@ -472,23 +472,23 @@ public class ProcessUserInput : MonoBehaviour {
                     Destroy(chainConnections[0]);
                     chainConnections.RemoveAt(0);
                 }
-                AnimationManagerRef.CollectObjectAnimation(diamondChain[i], diamondChain[i].GetComponent<LevelObject>().gemGolor);
+                AnimationManagerRef.CollectObjectAnimation(diamondChain[i], diamondChain[i].GetComponent<LevelObject>().gemColor);
             } else if (!generateBomb){
-                AnimationManagerRef.CollectObjectAnimation(diamondChain[i], diamondChain[i].GetComponent<LevelObject>().gemGolor);                
+                AnimationManagerRef.CollectObjectAnimation(diamondChain[i], diamondChain[i].GetComponent<LevelObject>().gemColor);                
             }
 
-            for (int j = 0; j < cercuri.Count; j++) {
-                if (cercuri[j].transform.position == diamondChain[i].transform.position) {
-                    Destroy(cercuri[j]);
-                    cercuri.RemoveAt(j);
+            for (int j = 0; j < bombMarkers.Count; j++) {
+                if (bombMarkers[j].transform.position == diamondChain[i].transform.position) {
+                    Destroy(bombMarkers[j]);
+                    bombMarkers.RemoveAt(j);
                     break;
                 }
             }
             if (ObjectManagerRef.HasBonus(diamondChain[i].GetComponent<LevelObject>().row, diamondChain[i].GetComponent<LevelObject>().column)) {
                 // Gems on bonus cells report value 2, others 1, once the fly-up delay has passed.
-                StartCoroutine(ObjIsUp(GameSettings.Instance.objectsGoTo3DSpaceTime, diamondChain[i].GetComponent<LevelObject>().gemGolor, 2));
+                StartCoroutine(ObjIsUp(GameSettings.Instance.objectsGoTo3DSpaceTime, diamondChain[i].GetComponent<LevelObject>().gemColor, 2));
             } else {
-                StartCoroutine(ObjIsUp(GameSettings.Instance.objectsGoTo3DSpaceTime, diamondChain[i].GetComponent<LevelObject>().gemGolor, 1));
+                StartCoroutine(ObjIsUp(GameSettings.Instance.objectsGoTo3DSpaceTime, diamondChain[i].GetComponent<LevelObject>().gemColor, 1));
             }
             i++;
             yield return new WaitForSeconds(GameSettings.Instance.nextObjectDelay);
@@ -496,7 +496,7 @@ public class ProcessUserInput : MonoBehaviour {
         i = diamondChain.Count - 1;
         if (generateBomb) {
             AnimationManagerRef.GenerateBombAnimation(diamondChain[i]);
-            ObjectManagerRef.AddBomb(diamondChain[i].GetComponent<LevelObject>().gemGolor, diamondChain[i].GetComponent<LevelObject>().row, diamondChain[i].GetComponent<LevelObject>().column);
+            ObjectManagerRef.AddBomb(diamondChain[i].GetComponent<LevelObject>().gemColor, diamondChain[i].GetComponent<LevelObject>().row, diamondChain[i].GetComponent<LevelObject>().column);
         }
 
         i = 0;
@@ -505,21 +505,21 @@ public class ProcessUserInput : MonoBehaviour {
             // cell still goes to UpdateDestroyableItems.
             if (diamondsAffectedByBomb[i].type < 21) {
                 SoundManager.AddFxSound(SoundNames.BombExploded, false);
-                AnimationManagerRef.CollectObjectAnimation(diamondsAffectedByBomb[i].gameObject, diamondsAffectedByBomb[i].GetComponent<LevelObject>().gemGolor);
+                AnimationManagerRef.CollectObjectAnimation(diamondsAffectedByBomb[i].gameObject, diamondsAffectedByBomb[i].GetComponent<LevelObject>().gemColor);
                 AnimationManagerRef.GemCollectedWithBombAnimation(diamondsAffectedByBomb[i].gameObject);
             }
-            for (int j = 0; j < cercuri.Count; j++) {
-                if (cercuri[j].transform.position == diamondsAffectedByBomb[i].transform.position) {
-                    Destroy(cercuri[j]);
-                    cercuri.RemoveAt(j);
+            for (int j = 0; j < bombMarkers.Count; j++) {
+                if (bombMarkers[j].transform.position == diamondsAffectedByBomb[i].transform.position) {
+                    Destroy(bombMarkers[j]);
+                    bombMarkers.RemoveAt(j);
                     break;
                 }
             }
             ObjectManagerRef.UpdateDestroyableItems(diamondsAffectedByBomb[i].row, diamondsAffectedByBomb[i].column, true);
             if (ObjectManagerRef.HasBonus(diamondsAffectedByBomb[i].GetComponent<LevelObject>().row, diamondsAffectedByBomb[i].GetComponent<LevelObject>().column)) {
-                StartCoroutine(ObjIsUp(GameSettings.Instance.objectsGoTo3DSpaceTime, diamondsAffectedByBomb[i].GetComponent<LevelObject>().gemGolor, 2));
+                StartCoroutine(ObjIsUp(GameSettings.Instance.objectsGoTo3DSpaceTime, diamondsAffectedByBomb[i].GetComponent<LevelObject>().gemColor, 2));
             } else {
-                StartCoroutine(ObjIsUp(GameSettings.Instance.objectsGoTo3DSpaceTime, diamondsAffectedByBomb[i].GetComponent<LevelObject>().gemGolor, 1));
+                StartCoroutine(ObjIsUp(GameSettings.Instance.objectsGoTo3DSpaceTime, diamondsAffectedByBomb[i].GetComponent<LevelObject>().gemColor, 1));
             }
             i++;
             yield return new WaitForSeconds(GameSettings.Instance.nextObjectDelay);
@@ -547,7 +547,7 @@ public class ProcessUserInput : MonoBehaviour {
         for (int i = 0; i < LevelMatrix.Length; i++) {
             for (int j = 0; j < LevelMatrix[0].Length; j++) {
                 if (j >= (currentCol - 1) && j <= (currentCol + 1) && i >= (currentRow - 1) && i <= (currentRow + 1)) {
-                    if (LevelMatrix[i][j].GetComponent<LevelObject>().gemGolor == color && !ObjectManagerRef.HasWall(currentCol, currentRow, j, i)) {
+                    if (LevelMatrix[i][j].GetComponent<LevelObject>().gemColor == color && !ObjectManagerRef.HasWall(currentCol, currentRow, j, i)) {
                         ActivateCollider(LevelMatrix[i][j]);
                         ActivateObject(LevelMatrix[i][j]);
                     } else {
@@ -555,7 +555,7 @@ public class ProcessUserInput : MonoBehaviour {
                     }
                 } else {
                     DeactivateCollider(LevelMatrix[i][j]);
-                    if (LevelMatrix[i][j].GetComponent<LevelObject>().gemGolor == color) {
+                    if (LevelMatrix[i][j].GetComponent<LevelObject>().gemColor == color) {
                         ActivateObject(LevelMatrix[i][j]);
                     }
                 }
@@ -593,7 +593,7 @@ public class ProcessUserInput : MonoBehaviour {
             // The chain gem whose position equals gemsForGenerateBomb is marked as the future
             // bomb. The colour lookup uses the first gem, while MakePickAnimations uses the gem in
             // that position.
-            if (diamondChain.Count == GameStatus.gemsForGenerateBomb && GameStatus.SelectedBombs[diamondChain[0].GetComponent<LevelObject>().gemGolor] >= 0) {
+            if (diamondChain.Count == GameStatus.gemsForGenerateBomb && GameStatus.SelectedBombs[diamondChain[0].GetComponent<LevelObject>().gemColor] >= 0) {
                 AnimationManagerRef.MakeFifthElementAnimation(diamondChain[diamondChain.Count - 1]);
             }
             // If the last two gems differ in both row and column the step is diagonal, so the
@@ -610,7 +610,7 @@ public class ProcessUserInput : MonoBehaviour {
         // the chain; any other second gem cancels combining.
         if (diamondChain.Count == 1) {
             if (diamond.GetComponent<LevelObject>().type >= 10 && diamond.GetComponent<LevelObject>().type <= 14) {
-                ChangeBombColor(diamond.GetComponent<LevelObject>().gemGolor);
+                ChangeBombColor(diamond.GetComponent<LevelObject>().gemColor);
                 canCombineBombs = true;
                 bombsCombined = false;
             }
@@ -634,14 +634,14 @@ public class ProcessUserInput : MonoBehaviour {
         for (int i = 0; i < LevelMatrix.Length; i++) {
             for (int j = 0; j < LevelMatrix[0].Length; j++) {
                 if (LevelMatrix[i][j].GetComponent<LevelObject>().type >= 10 && LevelMatrix[i][j].GetComponent<LevelObject>().type <= 14) {
-                    LevelMatrix[i][j].GetComponent<LevelObject>().gemGolor = LevelMatrix[i][j].GetComponent<LevelObject>().type % 10;
+                    LevelMatrix[i][j].GetComponent<LevelObject>().gemColor = LevelMatrix[i][j].GetComponent<LevelObject>().type % 10;
                     bombsCombined = false;
                 }
             }
         }
     }
 
-    void ChangeBombColor(int gemGolor, List<GameObject> excludeList = null) {
+    void ChangeBombColor(int gemColor, List<GameObject> excludeList = null) {
         for (int i = 0; i < LevelMatrix.Length; i++) {
             for (int j = 0; j < LevelMatrix[0].Length; j++) {
                 bool found = true;
@@ -652,7 +652,7 @@ public class ProcessUserInput : MonoBehaviour {
                         }
                     }
                 if (found && LevelMatrix[i][j].GetComponent<LevelObject>().type >= 10 && LevelMatrix[i][j].GetComponent<LevelObject>().type <= 14) {
-                    LevelMatrix[i][j].GetComponent<LevelObject>().gemGolor = gemGolor;
+                    LevelMatrix[i][j].GetComponent<LevelObject>().gemColor = gemColor;
                 }
             }
         }
@@ -771,9 +771,9 @@ public class ProcessUserInput : MonoBehaviour {
     void ResetBombInfluence() {
         // While a booster is selected, the booster's markers and affected list are kept, so
         // recomputing does not wipe its target.
-        if (!boosterIsSelected && cercuri.Count > 0) {
-            for (int i = 0; i < cercuri.Count; i++) {
-                Destroy(cercuri[i]);
+        if (!boosterIsSelected && bombMarkers.Count > 0) {
+            for (int i = 0; i < bombMarkers.Count; i++) {
+                Destroy(bombMarkers[i]);
             }
         }
         for (int i = 0; i < diamondsAffectedByBomb.Count; i++) {
@@ -784,22 +784,22 @@ public class ProcessUserInput : MonoBehaviour {
         }
 
         if (!boosterIsSelected) {
-            cercuri = new List<GameObject>();
+            bombMarkers = new List<GameObject>();
             diamondsAffectedByBomb = new List<LevelObject>();
         }
     }
 
     void CombineBombsResult(Bomb bomb1, Bomb bomb2, int row, int col) {
-        int[][] d = BombsManagerRef.CombineBombResult(bomb1.type, GameStatus.GetVisualBombUpgrade((int)bomb1.color, -1),
+        int[][] affectedElements = BombsManagerRef.CombineBombResult(bomb1.type, GameStatus.GetVisualBombUpgrade((int)bomb1.color, -1),
             bomb2.type, GameStatus.GetVisualBombUpgrade((int)bomb2.color, -1));
         // The pattern is centred on the given cell. Example: a 3x3 pattern at row 4, column 4
         // starts at row 3, column 3.
-        int r = row - d.Length / 2;
-        int col1 = col - d[0].Length / 2;
-        for (int i = 0; i < d.Length; i++) {
-            for (int j = 0; j < d[i].Length; j++) {
+        int r = row - affectedElements.Length / 2;
+        int col1 = col - affectedElements[0].Length / 2;
+        for (int i = 0; i < affectedElements.Length; i++) {
+            for (int j = 0; j < affectedElements[i].Length; j++) {
                 if (i + r >= 0 && i + r < LevelMatrix.Length && j + col1 >= 0 && j + col1 < LevelMatrix[i + r].Length)
-                    if (d[i][j] == 1 && LevelMatrix[i + r][j + col1].GetComponent<LevelObject>().row > -1 && LevelMatrix[i + r][j + col1].GetComponent<LevelObject>().column > -1 && !diamondsAffectedByBomb.Contains(LevelMatrix[i + r][j + col1].GetComponent<LevelObject>())) {
+                    if (affectedElements[i][j] == 1 && LevelMatrix[i + r][j + col1].GetComponent<LevelObject>().row > -1 && LevelMatrix[i + r][j + col1].GetComponent<LevelObject>().column > -1 && !diamondsAffectedByBomb.Contains(LevelMatrix[i + r][j + col1].GetComponent<LevelObject>())) {
                         // Chain gems get a marker but are not added again as bomb-hit gems.
                         if (!diamondChain.Contains(LevelMatrix[i + r][j + col1])) {
                             diamondsAffectedByBomb.Add(LevelMatrix[i + r][j + col1].GetComponent<LevelObject>());
@@ -808,21 +808,20 @@ public class ProcessUserInput : MonoBehaviour {
                             } catch {
                             }
                         }
-                        cercuri.Add(AnimationManagerRef.MakeBombAnimation(LevelMatrix[i + r][j + col1].transform.position));
+                        bombMarkers.Add(AnimationManagerRef.MakeBombAnimation(LevelMatrix[i + r][j + col1].transform.position));
                     }
             }
         }
     }
 
     void DestermineBombInfluence(Bomb _levelBomb, int row, int col) {
-        Bomb _bomb = _levelBomb;
-        int[][] n = BombsManagerRef.AffectedElements(_bomb.type, GameStatus.GetVisualBombUpgrade((int)_bomb.color, -1));
-        int r = row - n.Length / 2;
-        int c = col - n[0].Length / 2;
-        for (int i = 0; i < n.Length; i++) {
-            for (int j = 0; j < n[i].Length; j++) {
+        int[][] affectedElements = BombsManagerRef.AffectedElements(_levelBomb.type, GameStatus.GetVisualBombUpgrade((int)_levelBomb.color, -1));
+        int r = row - affectedElements.Length / 2;
+        int c = col - affectedElements[0].Length / 2;
+        for (int i = 0; i < affectedElements.Length; i++) {
+            for (int j = 0; j < affectedElements[i].Length; j++) {
                 if (i + r >= 0 && i + r < LevelMatrix.Length && j + c >= 0 && j + c < LevelMatrix[i + r].Length)
-                    if (n[i][j] == 1 && LevelMatrix[i + r][j + c].GetComponent<LevelObject>().row > -1 && LevelMatrix[i + r][j + c].GetComponent<LevelObject>().column > -1 && !diamondsAffectedByBomb.Contains(LevelMatrix[i + r][j + c].GetComponent<LevelObject>())) {
+                    if (affectedElements[i][j] == 1 && LevelMatrix[i + r][j + c].GetComponent<LevelObject>().row > -1 && LevelMatrix[i + r][j + c].GetComponent<LevelObject>().column > -1 && !diamondsAffectedByBomb.Contains(LevelMatrix[i + r][j + c].GetComponent<LevelObject>())) {
                         if (!diamondChain.Contains(LevelMatrix[i + r][j + c])) {
                             diamondsAffectedByBomb.Add(LevelMatrix[i + r][j + c].GetComponent<LevelObject>());
                             try {
@@ -830,7 +829,7 @@ public class ProcessUserInput : MonoBehaviour {
                             } catch {
                             }
                         }
-                        cercuri.Add(AnimationManagerRef.MakeBombAnimation(LevelMatrix[i + r][j + c].transform.position));
+                        bombMarkers.Add(AnimationManagerRef.MakeBombAnimation(LevelMatrix[i + r][j + c].transform.position));
                     }
             }
         }

@@ -119,7 +119,7 @@ public class UpgradesPopup : GenericPopup {
 		characterSelect.SetActive(true);
 		characterUpgrade.SetActive(false);
 		// Delayed one second so the tutorial appears after the popup has opened.
-		Invoke("Ciobaneala1",1);
+		Invoke("ShowCharacterSelectTutorial",1);
 	}
 	void UpdateExclamation(){
 		for (int i = 0; i < exclamations.Length; i++) {
@@ -184,7 +184,7 @@ public class UpgradesPopup : GenericPopup {
 			ActivateCharacters(false);
 			isCharacter=false;
 	 		// The upgrade-button tutorial waits one second after the upgrade view is shown.
-	 		Invoke("Ciobaneala",1);
+	 		Invoke("ShowUpgradeButtonTutorial",1);
 			AnimatorManager.onDoneAnimation-=AnimationDone;
 		}
 		if(stateinfo.IsName("GoToCharacter")){
@@ -197,13 +197,13 @@ public class UpgradesPopup : GenericPopup {
 			AnimatorManager.onDoneAnimation-=AnimationDone;
 		}
 	}
-	void Ciobaneala(){
+	void ShowUpgradeButtonTutorial(){
 		Debug.Log("show tutorial");
 		Singleton<GameManager>.Instance.TutorialManagerRef.ActivateTutorial(TutorialManager.TutorialTypes.UpgradeButton_Upgrade);
 		Singleton<GameManager>.Instance.TutorialManagerRef.ShowInterfaceTutorial(gameObject.name,true);
 
 	}
-	void Ciobaneala1(){
+	void ShowCharacterSelectTutorial(){
 		if(GameStatus.LastPlayableLevel==6){
 			Singleton<GameManager>.Instance.TutorialManagerRef.ActivateTutorial(TutorialManager.TutorialTypes.CharacterSelect_Upgrade);
 			Singleton<GameManager>.Instance.TutorialManagerRef.ShowInterfaceTutorial(gameObject.name,true);

@@ -20,9 +20,9 @@ public class UpgradesPropeties
    Color ConvertColour(string _hexaColor)
     {
         byte r = byte.Parse(_hexaColor.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-        byte b = byte.Parse(_hexaColor.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-        byte g = byte.Parse(_hexaColor.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
+        byte g = byte.Parse(_hexaColor.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
+        byte b = byte.Parse(_hexaColor.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
 
-        return new Color32(r, b, g, 255);
+        return new Color32(r, g, b, 255);
     }
 }

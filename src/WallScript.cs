@@ -24,9 +24,9 @@ public class WallScript : MonoBehaviour
       if (this.states.Length > 0)
         this.spriteRenderer.sprite = this.states[life - 1];
       // Each hit spawns a puff effect that removes itself after 3 seconds.
-      GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Objects/Poof_Bomb_Box"));
-      gameObject.transform.position = this.gameObject.transform.position;
-      UnityEngine.Object.Destroy(gameObject, 3f);
+      GameObject poof = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Objects/Poof_Bomb_Box"));
+      poof.transform.position = this.gameObject.transform.position;
+      UnityEngine.Object.Destroy(poof, 3f);
     }
   }
 }
