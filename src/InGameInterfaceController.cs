@@ -404,10 +404,10 @@ public class InGameInterfaceController : GenericInterfaceController
             HasStory = false;
             // On these levels the story pop-up is skipped once the matching booster tutorial has
             // been used, and the chain goes on to the next step.
-            if (GameStatus.CurrentLevel == 23 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ChrossBooster1_InGameInterface)) { LoadPopUps(); }
-            else if (GameStatus.CurrentLevel == 38 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ShuffleBooster1_InGameInterface)) { LoadPopUps(); }
-            else if (GameStatus.CurrentLevel == 58 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ColorBooster1_InGameInterface)) { LoadPopUps(); }
-            else if (GameStatus.CurrentLevel == 75 && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.BombBooster1_InGameInterface)) { LoadPopUps(); }
+            if (GameStatus.CurrentLevel == GameStatus.boosterUnlockLevel[0] && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ChrossBooster1_InGameInterface)) { LoadPopUps(); }
+            else if (GameStatus.CurrentLevel == GameStatus.boosterUnlockLevel[1] && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ShuffleBooster1_InGameInterface)) { LoadPopUps(); }
+            else if (GameStatus.CurrentLevel == GameStatus.boosterUnlockLevel[2] && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.ColorBooster1_InGameInterface)) { LoadPopUps(); }
+            else if (GameStatus.CurrentLevel == GameStatus.boosterUnlockLevel[3] && Singleton<GameManager>.Instance.TutorialManagerRef.IsTutorialUsed(TutorialManager.TutorialTypes.BombBooster1_InGameInterface)) { LoadPopUps(); }
             else
                 AssetsLoader.Load(GameStatus.GetCorrectTutorialPopup(), this);
         }

@@ -342,11 +342,11 @@ public class ProcessUserInput : MonoBehaviour {
     private void CalculateScore() {
         // Preview of the move sent to the level manager. A chain gem on a bonus cell counts sand
         // damage 2, otherwise 1; gems hit by bombs always count 1. Bomb level is filled in only for
-        // types 10 to 14.
+        // bombs.
         GemsOnBoard[] chainGems = new GemsOnBoard[diamondChain.Count];
         for (int i = 0; i < diamondChain.Count; i++) {
             chainGems[i].type = diamondChain[i].GetComponent<LevelObject>().type;
-            if (chainGems[i].type >= 10 && chainGems[i].type <= 14) {
+            if (chainGems[i].type >= (int)GemObjects.Bomb1 && chainGems[i].type <= (int)GemObjects.Bomb5) {
                 chainGems[i].bomblevel = GameStatus.GetBombLevel((int)diamondChain[i].GetComponent<LevelBomb>().bomb.color, diamondChain[i].GetComponent<LevelBomb>().bomb.type);
             }
             if (ObjectManagerRef.HasBonus(diamondChain[i].GetComponent<LevelObject>().row, diamondChain[i].GetComponent<LevelObject>().column)) {
@@ -359,7 +359,7 @@ public class ProcessUserInput : MonoBehaviour {
         GemsOnBoard[] bombHitGems = new GemsOnBoard[diamondsAffectedByBomb.Count];
         for (int i = 0; i < diamondsAffectedByBomb.Count; i++) {
 
-            if (diamondsAffectedByBomb[i].type >= 10 && diamondsAffectedByBomb[i].type <= 14) {
+            if (diamondsAffectedByBomb[i].type >= (int)GemObjects.Bomb1 && diamondsAffectedByBomb[i].type <= (int)GemObjects.Bomb5) {
                 bombHitGems[i].bomblevel = GameStatus.GetBombLevel((int)diamondsAffectedByBomb[i].GetComponent<LevelBomb>().bomb.color, diamondsAffectedByBomb[i].GetComponent<LevelBomb>().bomb.type);
             }
             bombHitGems[i].type = diamondsAffectedByBomb[i].type;
@@ -436,12 +436,12 @@ public class ProcessUserInput : MonoBehaviour {
         int i = 0;
         bool generateBomb = false;
         // Goes backwards because markers are removed during the loop. Markers that sit on neither
-        // a chain gem nor a bomb-hit gem of type below 100 are dropped before the collect
+        // a chain gem nor a bomb-hit gem below Unmovable1 are dropped before the collect
         // animation starts.
         for (int j = bombMarkers.Count - 1; j >= 0; j--) {
             bool keepMarker = false;
             for (int k = 0; k < diamondsAffectedByBomb.Count; k++) {
-                if (bombMarkers[j].transform.position == diamondsAffectedByBomb[k].transform.position && diamondsAffectedByBomb[k].type < 100) {
+                if (bombMarkers[j].transform.position == diamondsAffectedByBomb[k].transform.position && diamondsAffectedByBomb[k].type < (int)GemObjects.Unmovable1) {
                     keepMarker = true;
                 }
             }
@@ -501,9 +501,9 @@ public class ProcessUserInput : MonoBehaviour {
 
         i = 0;
         while (i < diamondsAffectedByBomb.Count) {
-            // Only types below 21 play the explosion and collect animations, but every affected
+            // Only gems and bombs play the explosion and collect animations, but every affected
             // cell still goes to UpdateDestroyableItems.
-            if (diamondsAffectedByBomb[i].type < 21) {
+            if (diamondsAffectedByBomb[i].type < GameStatus.specialObjectsValue) {
                 SoundManager.AddFxSound(SoundNames.BombExploded, false);
                 AnimationManagerRef.CollectObjectAnimation(diamondsAffectedByBomb[i].gameObject, diamondsAffectedByBomb[i].GetComponent<LevelObject>().gemColor);
                 AnimationManagerRef.GemCollectedWithBombAnimation(diamondsAffectedByBomb[i].gameObject);
@@ -609,13 +609,13 @@ public class ProcessUserInput : MonoBehaviour {
         // next. A bomb as the second gem combines the two and sets colour 10 on all bombs outside
         // the chain; any other second gem cancels combining.
         if (diamondChain.Count == 1) {
-            if (diamond.GetComponent<LevelObject>().type >= 10 && diamond.GetComponent<LevelObject>().type <= 14) {
+            if (diamond.GetComponent<LevelObject>().type >= (int)GemObjects.Bomb1 && diamond.GetComponent<LevelObject>().type <= (int)GemObjects.Bomb5) {
                 ChangeBombColor(diamond.GetComponent<LevelObject>().gemColor);
                 canCombineBombs = true;
                 bombsCombined = false;
             }
         } else if (diamondChain.Count == 2 && canCombineBombs) {
-            if (diamond.GetComponent<LevelObject>().type >= 10 && diamond.GetComponent<LevelObject>().type <= 14) {
+            if (diamond.GetComponent<LevelObject>().type >= (int)GemObjects.Bomb1 && diamond.GetComponent<LevelObject>().type <= (int)GemObjects.Bomb5) {
                 bombsCombined = true;
                 ChangeBombColor(10, diamondChain);
             } else {
@@ -633,7 +633,7 @@ public class ProcessUserInput : MonoBehaviour {
         canCombineBombs = false;
         for (int i = 0; i < LevelMatrix.Length; i++) {
             for (int j = 0; j < LevelMatrix[0].Length; j++) {
-                if (LevelMatrix[i][j].GetComponent<LevelObject>().type >= 10 && LevelMatrix[i][j].GetComponent<LevelObject>().type <= 14) {
+                if (LevelMatrix[i][j].GetComponent<LevelObject>().type >= (int)GemObjects.Bomb1 && LevelMatrix[i][j].GetComponent<LevelObject>().type <= (int)GemObjects.Bomb5) {
                     LevelMatrix[i][j].GetComponent<LevelObject>().gemColor = LevelMatrix[i][j].GetComponent<LevelObject>().type % 10;
                     bombsCombined = false;
                 }
@@ -651,7 +651,7 @@ public class ProcessUserInput : MonoBehaviour {
                             found = false;
                         }
                     }
-                if (found && LevelMatrix[i][j].GetComponent<LevelObject>().type >= 10 && LevelMatrix[i][j].GetComponent<LevelObject>().type <= 14) {
+                if (found && LevelMatrix[i][j].GetComponent<LevelObject>().type >= (int)GemObjects.Bomb1 && LevelMatrix[i][j].GetComponent<LevelObject>().type <= (int)GemObjects.Bomb5) {
                     LevelMatrix[i][j].GetComponent<LevelObject>().gemColor = gemColor;
                 }
             }
@@ -684,7 +684,7 @@ public class ProcessUserInput : MonoBehaviour {
         chainConnections.RemoveAt(chainConnections.Count - 1);
         StartCoroutine(StartChainAnimation());
         // Going back to a single bomb brings back the colour spread for possible combining.
-        if (diamondChain.Count == 1 && diamondChain[0].GetComponent<LevelObject>().type >= 10 && diamondChain[0].GetComponent<LevelObject>().type <= 14) {
+        if (diamondChain.Count == 1 && diamondChain[0].GetComponent<LevelObject>().type >= (int)GemObjects.Bomb1 && diamondChain[0].GetComponent<LevelObject>().type <= (int)GemObjects.Bomb5) {
             canCombineBombs = true;
             bombsCombined = false;
             ChangeBombColor(diamondChain[0].GetComponent<LevelObject>().type % 10);
@@ -739,7 +739,7 @@ public class ProcessUserInput : MonoBehaviour {
             CombineBombsResult(bomb1, bomb2, diamondChain[1].GetComponent<LevelObject>().row, diamondChain[1].GetComponent<LevelObject>().column);
         } else {
             for (int i = 0; i < diamondChain.Count; i++) {
-                if (diamondChain.Count > GameStatus.minChainDimension && diamondChain[i].GetComponent<LevelObject>().type >= 10 && diamondChain[i].GetComponent<LevelObject>().type <= 14) {
+                if (diamondChain.Count > GameStatus.minChainDimension && diamondChain[i].GetComponent<LevelObject>().type >= (int)GemObjects.Bomb1 && diamondChain[i].GetComponent<LevelObject>().type <= (int)GemObjects.Bomb5) {
                     tempBombs.Add(diamondChain[i].GetComponent<LevelBomb>());
                     DestermineBombInfluence(diamondChain[i].GetComponent<LevelBomb>().bomb, diamondChain[i].GetComponent<LevelObject>().row, diamondChain[i].GetComponent<LevelObject>().column);
                 }
@@ -748,7 +748,7 @@ public class ProcessUserInput : MonoBehaviour {
 
         int k = 0;
         while (k < diamondsAffectedByBomb.Count) {
-            if (diamondsAffectedByBomb[k].GetComponent<LevelObject>().type >= 10 && diamondsAffectedByBomb[k].GetComponent<LevelObject>().type <= 14) {
+            if (diamondsAffectedByBomb[k].GetComponent<LevelObject>().type >= (int)GemObjects.Bomb1 && diamondsAffectedByBomb[k].GetComponent<LevelObject>().type <= (int)GemObjects.Bomb5) {
                 bool found = false;
                 for (int h = 0; h < tempBombs.Count; h++) {
                     // A bomb that was already expanded is skipped, so it does not add its markers
@@ -886,12 +886,12 @@ public class ProcessUserInput : MonoBehaviour {
     }
 
     /// <summary>
-    /// Dims the gem to 30% opacity outside tutorial selection; objects of type 21 and up are left
+    /// Dims the gem to 30% opacity outside tutorial selection; objects from specialObjectsValue up are left
     /// as they are.
     /// </summary>
     private void DeactivateObject(GameObject diamond) {
         if (!selectionEnabled) {
-            if (diamond.GetComponent<LevelObject>().type < 21) {
+            if (diamond.GetComponent<LevelObject>().type < GameStatus.specialObjectsValue) {
                 Color spriteAlpha = diamond.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().color;
                 spriteAlpha.a = 0.3f;
                 diamond.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().color = spriteAlpha;
